@@ -30,12 +30,12 @@ namespace Monitor.Extensions
             {
                 if (e.TaskStatus == ViewTaskStatus.Idle)
                 {
-                    Busy = true;
+                    Busy = false;
                     BusyReason = null;
                 }
                 else
                 {
-                    Busy = false;
+                    Busy = true;
                     BusyReason = null;
                 }
                 PropertyChanged(this, new PropertyChangedEventArgs(nameof(Busy)));
@@ -45,7 +45,7 @@ namespace Monitor.Extensions
             DataContext = viewModel;
         }
 
-        public event PropertyChangedEventHandler PropertyChanged;
+        public event PropertyChangedEventHandler PropertyChanged = delegate { };
 
         public bool Busy { get; set; }
 
@@ -83,9 +83,7 @@ namespace Monitor.Extensions
                         files.AddRange(directoryFiles);
                     }
                 }
-                // Paths are not de-duplicated, so selecting a folder and a file inside it lists
-                // that file twice.
-                job.Files = files.ToArray();
+                job.Files = files.Distinct().ToArray();
                 job.ProcessorIds = _processJob.ProcessorIds;
 
                 if (_viewModel.InitiallyPaused)
