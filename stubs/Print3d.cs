@@ -9,7 +9,6 @@ namespace Print3d
     [Flags]
     public enum JobFlag
     {
-        None = 0,
         Directory = 1,
         PostProcessing = 2
     }

@@ -1,5 +1,5 @@
-// Stand-in for the host program's view framework: a view of a window runs one task at a time
-// on a background thread and hands work back to the window's dispatcher.
+// Stand-in for the host program's view framework: a view of a window runs its tasks on a
+// background thread and hands work back to the window's dispatcher.
 using System;
 using System.Threading;
 using System.Threading.Tasks;
